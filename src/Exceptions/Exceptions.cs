@@ -6,7 +6,7 @@ namespace BencodeLibrary.Exceptions
     /// This is the base of all parse errors here. The details are in bMessage, BencodeString and
     /// bException, not in the base Message.
     /// </summary>
-    class Except_Error : Exception
+    public class Except_Error : Exception
     {
         /// <summary>
         /// bMessage displays information about the error that occured, such as
@@ -43,7 +43,7 @@ namespace BencodeLibrary.Exceptions
     /// <summary>
     /// Raised when an i...e value cannot be read.
     /// </summary>
-    class Except_Error_Int : Except_Error
+    public class Except_Error_Int : Except_Error
     {
         public Except_Error_Int()
         {
@@ -64,7 +64,7 @@ namespace BencodeLibrary.Exceptions
     /// <summary>
     /// Raised when a length-prefixed string cannot be read.
     /// </summary>
-    class Except_Error_String : Except_Error
+    public class Except_Error_String : Except_Error
     {
         public Except_Error_String()
         {
@@ -85,7 +85,7 @@ namespace BencodeLibrary.Exceptions
     /// <summary>
     /// Raised for list failures, including a missing closing 'e'.
     /// </summary>
-    class Except_Error_List : Except_Error
+    public class Except_Error_List : Except_Error
     {
         public Except_Error_List()
         {
@@ -106,7 +106,7 @@ namespace BencodeLibrary.Exceptions
     /// <summary>
     /// Raised for dict failures, including keys that are not strings and a missing closing 'e'.
     /// </summary>
-    class Except_Error_Dict : Except_Error
+    public class Except_Error_Dict : Except_Error
     {
         public Except_Error_Dict()
         {

@@ -90,7 +90,7 @@ namespace BencodeLibrary.Types
                     // error reports from the beginning of the input and not from the point of
                     // failure.
                     Input.BaseStream.Position = 0;
-                    tempex.BencodeString = Input.ReadString();
+                    tempex.BencodeString = readall(Input);
                     throw tempex;
                 }
             }
@@ -115,7 +115,7 @@ namespace BencodeLibrary.Types
                                 throw new
                                     Exceptions.Except_Error_List
                                     ("It seems that the ending 'e' of the list is missing.",
-                                     Input.ReadString());
+                                     readall(Input));
                             }
                         } while (Input.PeekChar() != 'e');
                         // Consumes the closing 'e' once the loop sees it.
@@ -132,7 +132,7 @@ namespace BencodeLibrary.Types
                     tempex.bMessage =
                        "Error parsing List. See included message for more details";
                     Input.BaseStream.Position = 0;
-                    tempex.BencodeString = Input.ReadString();
+                    tempex.BencodeString = readall(Input);
                     throw tempex;
                 }
             }
@@ -156,7 +156,7 @@ namespace BencodeLibrary.Types
                                 throw
                                     new Except_Error_Dict
                                     ("Error parsing a string in one of the keys.",
-                                     Input.ReadString());
+                                     readall(Input));
                             }
                             // The value is decoded right after its key. AddChild rejects a
                             // repeated key with an exception, which is reported as a dict error.
@@ -168,7 +168,7 @@ namespace BencodeLibrary.Types
                                 throw new
                                     Exceptions.Except_Error_Dict
                                     ("It seems that the ending 'e' of the dict is missing.",
-                                     Input.ReadString());
+                                     readall(Input));
                             }
                         } while (Input.PeekChar() != 'e');
                         Input.ReadByte();
@@ -181,7 +181,7 @@ namespace BencodeLibrary.Types
                     tempex.bMessage =
                         "Error parsing Dict. See included message for more details";
                     Input.BaseStream.Position = 0;
-                    tempex.BencodeString = Input.ReadString();
+                    tempex.BencodeString = readall(Input);
                     throw tempex;
                 }
             }
@@ -210,7 +210,7 @@ namespace BencodeLibrary.Types
                     tempex.bMessage =
                         "Error parsing String. See included message for more details";
                     Input.BaseStream.Position = 0;
-                    tempex.BencodeString = Input.ReadString();
+                    tempex.BencodeString = readall(Input);
                     throw tempex;
                 }
             }
@@ -220,7 +220,7 @@ namespace BencodeLibrary.Types
                 // -1 does not match any branch.
                 Input.BaseStream.Position = 0;
                 throw new Exceptions.Except_Error
-                    ("Error parsing Bencoded string", Input.ReadString());
+                    ("Error parsing Bencoded string", readall(Input));
             }
             return returner;
         }
@@ -248,6 +248,15 @@ namespace BencodeLibrary.Types
             // this returns the two bytes "42" and leaves the position after 'e'.
             reader.ReadByte();
             return bytes;
+        }
+        /// <summary>
+        /// Reads the bytes from the reader's position to the end as UTF-8 text. The error paths
+        /// rewind to 0 first, so BencodeString holds the whole input.
+        /// </summary>
+        private static string readall(BinaryReader reader)
+        {
+            long remaining = reader.BaseStream.Length - reader.BaseStream.Position;
+            return System.Text.Encoding.UTF8.GetString(reader.ReadBytes((int)remaining));
         }
     }
 }
