@@ -118,9 +118,9 @@ namespace BencodeLibrary.Types
                                      readall(Input));
                             }
                         } while (Input.PeekChar() != 'e');
-                        // Consumes the closing 'e' once the loop sees it.
-                        Input.ReadChar();
                     }
+                    // Consumes the closing 'e', of an empty list too.
+                    Input.ReadChar();
                 }
                 catch (Exception ex)
                 {
@@ -171,8 +171,8 @@ namespace BencodeLibrary.Types
                                      readall(Input));
                             }
                         } while (Input.PeekChar() != 'e');
-                        Input.ReadByte();
                     }
+                    Input.ReadByte();
                 }
                 catch (Exception ex)
                 {
