@@ -23,6 +23,14 @@ namespace BencodeLibrary.Tests
         }
 
         [Fact]
+        public void DecodeTextHandsBackRestOutsideBasicPlane()
+        {
+            string input = "i1e4:\U0001F600";
+            BaseType.Decode(ref input);
+            Assert.Equal("4:\U0001F600", input);
+        }
+
+        [Fact]
         public void DecodeBinaryReaderKeepsRawBytes()
         {
             var stream = new MemoryStream();

@@ -41,14 +41,9 @@ namespace BencodeLibrary.Types
             var bsmemory = new MemoryStream(BytedString);
             var br = new BinaryReader(bsmemory);
             var returner = Decode(ref br);
-            string newInput = "";
             // Whatever follows the first decoded value is handed back through Input. The caller
             // can then decode successive values from the same string.
-            while (br.BaseStream.Position < br.BaseStream.Length)
-            {
-                newInput += br.ReadChar();
-            }
-            Input = newInput;
+            Input = readall(br);
             return returner;
         }
         /// <summary>
@@ -250,8 +245,8 @@ namespace BencodeLibrary.Types
             return bytes;
         }
         /// <summary>
-        /// Reads the bytes from the reader's position to the end as UTF-8 text. The error paths
-        /// rewind to 0 first, so BencodeString holds the whole input.
+        /// Reads the bytes from the reader's position to the end as UTF-8 text: the rest that
+        /// Decode(ref string) hands back, or, rewound to 0 on an error path, the whole input.
         /// </summary>
         private static string readall(BinaryReader reader)
         {
