@@ -64,6 +64,8 @@ namespace BencodeLibrary.Tests
             Assert.Equal("h\u00e9llo", list.Value[0].ToString());
             Assert.Equal("3", list.Value[1].ToString());
             Assert.Equal(dict, BaseType.Decode(ref encoded));
+            // Bytes that are not UTF-8 are written as U+FFFD, and the prefix counts what is written.
+            Assert.Equal("3:\uFFFD", new BString(new byte[] { 0xFF }).Encode());
         }
 
         [Fact]

@@ -123,8 +123,10 @@ namespace BencodeLibrary.Types
         public override string Encode()
         {
             string returner = "";
-            // The prefix is the byte count of the data. "spam" encodes as "4:spam".
-            returner = this._data.Length.ToString(BaseType.GlobalizationCultureInfo);
+            // The prefix is the UTF-8 byte count of the text written, so bytes that are not UTF-8,
+            // written as U+FFFD, still decode back as one value. "spam" encodes as "4:spam".
+            returner = Encoding.UTF8.GetByteCount(this.ValueString).ToString(
+                BaseType.GlobalizationCultureInfo);
             returner += ":";
             returner += this.ValueString;
             return returner;
