@@ -74,7 +74,7 @@ namespace BencodeLibrary.Types
             {
                 return false;
             }
-            return (bool)(this == (BDict)obj);
+            return this == (BDict)obj;
         }
         public BDict()
         {

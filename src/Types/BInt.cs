@@ -46,7 +46,7 @@ namespace BencodeLibrary.Types
             {
                 return false;
             }
-            return (bool)(this == (BInt)obj);
+            return this == (BInt)obj;
         }
         public BInt()
         {

@@ -50,7 +50,7 @@ namespace BencodeLibrary.Types
             {
                 return false;
             }
-            return (bool)(this == (BList)obj);
+            return this == (BList)obj;
         }
         public List<BaseType> Value
         {

@@ -50,7 +50,7 @@ namespace BencodeLibrary.Types
             {
                 return false;
             }
-            return (bool)(this == (BString)obj);
+            return this == (BString)obj;
         }
         /// <summary>
         /// Returns a hash built from the bytes, so equal strings share a hash
