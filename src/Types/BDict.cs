@@ -132,8 +132,7 @@ namespace BencodeLibrary.Types
         /// <returns></returns>
         public override string Encode()
         {
-            string returner = "";
-            returner = "d";
+            string returner = "d";
             // Pairs are written in the dictionary's enumeration order; no sorting is done here.
             foreach (var item in this._childs)
             {

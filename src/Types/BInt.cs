@@ -59,8 +59,7 @@ namespace BencodeLibrary.Types
         }
         public override string Encode()
         {
-            string returner = "";
-            returner = "i";
+            string returner = "i";
             // For example, -5 encodes as "i-5e", written with the fixed culture.
             returner += this._data.ToString(BaseType.GlobalizationCultureInfo);
             returner += "e";

@@ -79,8 +79,7 @@ namespace BencodeLibrary.Types
         /// </summary>
         public override string Encode()
         {
-            string returner = "";
-            returner = "l";
+            string returner = "l";
             foreach (var item in this._childs)
             {
                 // Each child encodes itself, so nested lists and dicts are written recursively

@@ -122,11 +122,11 @@ namespace BencodeLibrary.Types
         }
         public override string Encode()
         {
-            string returner = "";
             string text = this.ValueString;
             // The prefix is the UTF-8 byte count of the text written, so bytes that are not UTF-8,
             // written as U+FFFD, still decode back as one value. "spam" encodes as "4:spam".
-            returner = Encoding.UTF8.GetByteCount(text).ToString(BaseType.GlobalizationCultureInfo);
+            string returner =
+                Encoding.UTF8.GetByteCount(text).ToString(BaseType.GlobalizationCultureInfo);
             returner += ":";
             returner += text;
             return returner;
