@@ -1,4 +1,3 @@
-using BencodeLibrary.Types;
 using System.Collections.Generic;
 
 namespace BencodeLibrary.Types
