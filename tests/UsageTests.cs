@@ -5,9 +5,9 @@ using Xunit;
 namespace BencodeLibrary.Tests
 {
     /// <summary>
-    /// One test a job, through the public calls as a caller makes them
+    /// One test for each use of the library, through the public calls as a caller makes them
     /// </summary>
-    public class JobTests
+    public class UsageTests
     {
         [Fact]
         public void DecodeTextHandsBackTheRest()
